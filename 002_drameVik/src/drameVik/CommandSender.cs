@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using Crestron.SimplSharp.Net.Http;
+using Crestron.SimplSharp;
+
+namespace drameVik
+{
+	internal sealed partial class CommandSender
+	{
+		
+		/// <summary>IP Address</summary>
+		private string Host;
+		
+	
+		
+        /// <summary>Collection of commands</summary>
+        private Dictionary<CommandType, string> HdaCommands;
+
+		internal string Execute(CommandType hdaCommand, out bool statusOk, out bool statusErr, params object[] parameters)
+		{
+			var request = "";
+			var response = string.Empty;
+			statusOk = false;
+			statusErr = false;
+			
+
+			try
+			{
+				var getUri = HdaCommands[hdaCommand];
+				request = string.Format(getUri, parameters);
+				request = string.Format("{0}{1}{2}", "http://", Host, request);
+				
+				response = HttpGetRequest(request);
+				if (!string.IsNullOrEmpty(response)){
+					statusOk = true;
+					statusErr = ParseHttpResponse(response);
+                }
+            }
+            catch (Exception e)
+            {
+                CrestronConsole.PrintLine("{0} : Err = {1}", "DALVETOR", e);
+            }
+			
+			return response;
+		}
+		
+		
+		private string HttpGetRequest(string uri)
+		{
+			string response;
+			HttpClient client = new HttpClient();
+			
+			try{
+			client.TimeoutEnabled = true;
+            client.Timeout = 1000;
+
+			response = client.Get(uri);
+			}
+			catch(Exception e)
+			{
+				response = "";
+				ErrorLog.Error("{0} : HTTP API Error - {1}", "DALVETOR", e.Message);
+			}
+			finally{
+				client.Dispose();
+			}
+			return response;
+		}
+		
+		private bool ParseHttpResponse(string response)
+		{
+			var dataOk = false;
+			if (response.Contains("\"error\":true")){
+				dataOk = true;
+			}
+			return dataOk;
+		}
+		
+	}
+}
