@@ -16,6 +16,23 @@ namespace drameVik
         /// <summary>Collection of commands</summary>
         private Dictionary<CommandType, string> HdaCommands;
 
+		/// <param name="host">IP address, or address:port</param>
+		internal CommandSender(string host)
+		{
+			Host = host;
+			HdaCommands = new Dictionary<CommandType, string>
+			{
+				{ CommandType.POWER_BROADCAST, "/api/power/{0}/" },
+				{ CommandType.REBOOT_COMPONENT, "/api/reboot/{0}/" },
+				{ CommandType.SWITCH_OUTPUT, "/api/control/switch/{0}/{1}/" },
+				{ CommandType.SWITCH_ZONE, "/api/control/switch/zone/{0}/{1}/" },
+				{ CommandType.MUTE_OUTPUT, "/api/control/mute/{0}/{1}/" },
+				{ CommandType.MUTE_ZONE, "/api/control/mute/{0}/{1}/" },
+				{ CommandType.VOLUME_OUTPUT, "/api/control/volume/{0}/{1}/" },
+				{ CommandType.VOLUME_ZONE, "/api/control/volume/{0}/{1}/" }
+			};
+		}
+
 		internal string Execute(CommandType hdaCommand, out bool statusOk, out bool statusErr, params object[] parameters)
 		{
 			var request = "";
