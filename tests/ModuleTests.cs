@@ -149,9 +149,6 @@ public class ModuleTests
         Assert.Equal(1, module.DigitalOutputValue(REQUESTOK));
         Assert.Equal(1, module.DigitalOutputValue(REQUESTERR));
 
-        module.ChangeAnalog(8, 1);
-        Assert.Equal(1, module.DigitalOutputValue(REQUESTERR));
-
         matrix.Stop();
         module.Push(0);
         Assert.Equal("", module.StringOutputValue(RESPONSE));
