@@ -13,14 +13,14 @@ namespace drameVik
 		
 	
 		
-        /// <summary>Collection of commands</summary>
-        private Dictionary<CommandType, string> HdaCommands;
+        /// <summary>Path of each command, to be formatted with its parameters</summary>
+        private Dictionary<CommandType, string> CommandPaths;
 
 		/// <param name="host">IP address, or address:port</param>
 		internal CommandSender(string host)
 		{
 			Host = host;
-			HdaCommands = new Dictionary<CommandType, string>
+			CommandPaths = new Dictionary<CommandType, string>
 			{
 				{ CommandType.POWER_BROADCAST, "/api/power/{0}/" },
 				{ CommandType.REBOOT_COMPONENT, "/api/reboot/{0}/" },
@@ -33,7 +33,7 @@ namespace drameVik
 			};
 		}
 
-		internal string Execute(CommandType hdaCommand, out bool statusOk, out bool statusErr, params object[] parameters)
+		internal string Execute(CommandType command, out bool statusOk, out bool statusErr, params object[] parameters)
 		{
 			var request = "";
 			var response = string.Empty;
@@ -43,7 +43,7 @@ namespace drameVik
 
 			try
 			{
-				var getUri = HdaCommands[hdaCommand];
+				var getUri = CommandPaths[command];
 				request = string.Format(getUri, parameters);
 				request = string.Format("{0}{1}{2}", "http://", Host, request);
 				
@@ -86,11 +86,11 @@ namespace drameVik
 		
 		private bool ParseHttpResponse(string response)
 		{
-			var dataOk = false;
+			var isError = false;
 			if (response.Contains("\"error\":true")){
-				dataOk = true;
+				isError = true;
 			}
-			return dataOk;
+			return isError;
 		}
 		
 	}
