@@ -30,13 +30,13 @@ namespace Zenvatix.SimplSharp.DalveTor
         }
 
 		
-		public delegate void HDAnyhwereResponseDelegate(SimplSharpString repsonse);
-		private HDAnyhwereResponseDelegate _handleHDAnyhwereResponse;
+		public delegate void DalveTorResponseDelegate(SimplSharpString response);
+		private DalveTorResponseDelegate _handleDalveTorResponse;
 		
-        public HDAnyhwereResponseDelegate HandleDalveTorResponse
+        public DalveTorResponseDelegate HandleDalveTorResponse
 		{
-			get { return _handleHDAnyhwereResponse; }
-			set { _handleHDAnyhwereResponse = value; }
+			get { return _handleDalveTorResponse; }
+			set { _handleDalveTorResponse = value; }
 		}
 		
         public ushort IsLicenceOk()
@@ -103,10 +103,10 @@ namespace Zenvatix.SimplSharp.DalveTor
 		
 				
 		/// <summary>Reboot the component</summary>
-		/// <param name="RebootState">1=Reboot</param>
-		public void RebootCmd(ushort RebootState)
+		/// <param name="rebootState">0=full power cycle, 1=operating system only</param>
+		public void RebootCmd(ushort rebootState)
 		{
-			if(RebootState == 0){
+			if(rebootState == 0){
 				SendStandardCommand(CommandType.REBOOT_COMPONENT, 1);
 			}else{
 				SendStandardCommand(CommandType.REBOOT_COMPONENT, 2);
@@ -119,16 +119,16 @@ namespace Zenvatix.SimplSharp.DalveTor
 		/// <param name="inputVal">Input index</param>
 		public void SwitchOutputCmd(ushort outputVal, ushort inputVal)
 		{
-			SendStandardCommand(CommandType.SWITCH_OUTPUT, OutputIndexToHdaOutputIndex(outputVal), inputVal);
+			SendStandardCommand(CommandType.SWITCH_OUTPUT, OutputIndexToOutputLetter(outputVal), inputVal);
 		}
 		
 		
 		/// <summary>Update the selected zone with the desired input</summary>
-		/// <param name="outputVal">Output index, 3n=TX8, 4n=TX4</param>
+		/// <param name="zoneVal">Zone index, 3n=TX8, 4n=TX4</param>
 		/// <param name="inputVal">Input index</param>
-		public void SwitchZoneCmd(ushort outputVal, ushort inputVal)
+		public void SwitchZoneCmd(ushort zoneVal, ushort inputVal)
 		{
-			SendStandardCommand(CommandType.SWITCH_ZONE, OutputIndexToHdaZoneIndex(outputVal), inputVal);
+			SendStandardCommand(CommandType.SWITCH_ZONE, ZoneIndexToZoneId(zoneVal), inputVal);
 		}
 		
 		
@@ -137,32 +137,32 @@ namespace Zenvatix.SimplSharp.DalveTor
 		/// <param name="muteState">1=mute, 0=unmute</param>
 		public void MuteOutputCmd(ushort outputVal, ushort muteState)
 		{
-			string _muteState;
+			string muteText;
 			
 			if(muteState == 1){
-				_muteState = "true";
+				muteText = "true";
 			}else{
-				 _muteState = "false";
+				muteText = "false";
 			}
 			
-			SendStandardCommand(CommandType.MUTE_OUTPUT, OutputIndexToHdaOutputIndex(outputVal), _muteState);
+			SendStandardCommand(CommandType.MUTE_OUTPUT, OutputIndexToOutputLetter(outputVal), muteText);
 		}
 		
 		
 		/// <summary>Mute/unmute a zone</summary>
-		/// <param name="outputVal">Output index</param>
+		/// <param name="zoneVal">Zone index</param>
 		/// <param name="muteState">1=mute, 0=unmute</param>
-		public void MuteZoneCmd(ushort outputVal, ushort muteState)
+		public void MuteZoneCmd(ushort zoneVal, ushort muteState)
 		{
-			string _muteState;
+			string muteText;
 			
 			if(muteState == 1){
-				_muteState = "true";
+				muteText = "true";
 			}else{
-				 _muteState = "false";
+				muteText = "false";
 			}
 			
-			SendStandardCommand(CommandType.MUTE_ZONE, OutputIndexToHdaZoneIndex(outputVal), _muteState);
+			SendStandardCommand(CommandType.MUTE_ZONE, ZoneIndexToZoneId(zoneVal), muteText);
 		}	
 		
 		
@@ -170,43 +170,36 @@ namespace Zenvatix.SimplSharp.DalveTor
 		/// <param name="volume">Analog level, scaled to the device's volume steps</param>
 		public void VolumeOutputCmd(ushort outputVal, ushort volume)
 		{
-			string _volume;
-			double temp = (volume / 662) + 1;
-			_volume = temp.ToString();
+			string volumeText = ((volume / 662) + 1).ToString();
 			
-			SendStandardCommand(CommandType.VOLUME_OUTPUT, OutputIndexToHdaOutputIndex(outputVal), _volume);
+			SendStandardCommand(CommandType.VOLUME_OUTPUT, OutputIndexToOutputLetter(outputVal), volumeText);
 		}
 
 		/// <summary>Set a zone's volume</summary>
 		/// <param name="volume">Analog level, scaled to the device's volume steps</param>
-		public void VolumeZoneCmd(ushort outputVal, ushort volume)
+		public void VolumeZoneCmd(ushort zoneVal, ushort volume)
 		{
-			string _volume;
-			double temp = (volume / 662) + 1;
-			_volume = temp.ToString();
+			string volumeText = ((volume / 662) + 1).ToString();
 			
-			SendStandardCommand(CommandType.VOLUME_ZONE, OutputIndexToHdaZoneIndex(outputVal), _volume);
+			SendStandardCommand(CommandType.VOLUME_ZONE, ZoneIndexToZoneId(zoneVal), volumeText);
 		}
 		
 		
-		/// <summary>Output number to HDA Output Number</summary>
-		/// <param name="OutputIndex"></param>
-		/// <returns>HDA Output Number</returns>
-		public char OutputIndexToHdaOutputIndex(int OutputIndex)
+		/// <summary>Output number to the matrix's output letter</summary>
+		/// <param name="outputIndex">Output number, from 1</param>
+		/// <returns>Output letter, from a</returns>
+		public char OutputIndexToOutputLetter(int outputIndex)
 		{
-			char temp = (char)('a' + (OutputIndex -1));
-			return temp;
+			return (char)('a' + (outputIndex -1));
 		}
 		
 		
-		/// <summary>Output number to HDA Zone Number</summary>
-		/// <param name="OutputIndex"></param>
-		/// <returns>HDA Zone Number</returns>
-		public string OutputIndexToHdaZoneIndex(int OutputIndex)
+		/// <summary>Zone number to the matrix's zone id</summary>
+		/// <param name="zoneIndex">Zone number, from 1</param>
+		/// <returns>Zone id, from z1</returns>
+		public string ZoneIndexToZoneId(int zoneIndex)
 		{
-			string temp = "z";
-			temp = temp + OutputIndex;
-			return temp;
+			return "z" + zoneIndex;
 		}
 		
 		
@@ -216,8 +209,7 @@ namespace Zenvatix.SimplSharp.DalveTor
 			if(UseEncryptedComms()){
 				bool requestOk;
 				bool requestErr;
-				CommandSender temp = new CommandSender(mIpAddress);
-				var response = temp.Execute(command, out requestOk, out requestErr, parameters);
+				var response = new CommandSender(mIpAddress).Execute(command, out requestOk, out requestErr, parameters);
                 _requestOk = requestOk;
                 _requestError = requestErr;	
 				HandleDalveTorResponse(response);
